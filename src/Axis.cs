@@ -1,0 +1,6 @@
+public enum Axis
+{
+    X_AND_Y,
+    X,
+    Y
+}
