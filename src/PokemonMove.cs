@@ -19,14 +19,14 @@ public class PokemonMove : MonoBehaviour
 	void Start ()
 	{
 		kvadr = Random.Range (40f,50f);
-		// Reads the quaternion's y component, not degrees: 0° gives 0, 180° gives 1, +90° is
-		// positive and −90° negative, matching the rotations set at the bounds.
+		// Reads the quaternion's y component, not degrees: 0° gives 0, 180° gives 1 and −180° −1
+		// (both face −Z), +90° is positive and −90° negative, matching the rotations set at the bounds.
 		if (transform.rotation.y == 0) {
 			direction = 0;
 		} else if (transform.rotation.y == 1f) {
 			direction = 1;
 		} else if (transform.rotation.y == -1f) {
-			direction = 3;
+			direction = 1;
 		} else if (transform.rotation.y > 0) { 
 			direction = 2;
 		} else { 
@@ -108,20 +108,20 @@ public class PokemonMove : MonoBehaviour
 			gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x - 2f, gameObject.transform.position.y, gameObject.transform.position.z), Time.deltaTime * 3);
 		}
 
-		// Past ±kvadr (40–50, fixed per creature in Start) on x or z the heading is forced every
-		// frame; x is tested before z, so x wins when both are out.
+		// Past ±kvadr (40–50, fixed per creature in Start) on x or z the creature is turned back
+		// along that axis, so it stays in its square; x is tested before z, so x wins when both are out.
 		if (transform.position.x >= kvadr && transform.position.x > 0) {
-			transform.rotation = Quaternion.Euler (0, 180, 0);
-			direction = 1;
-		} else if (transform.position.x <= -kvadr && transform.position.x < 0) {
-			transform.rotation = Quaternion.Euler (0, 0, 0);
-			direction = 0;
-		} else if (transform.position.z >= kvadr && transform.position.z > 0) {
-			transform.rotation = Quaternion.Euler (0, 90, 0);
-			direction = 2;
-		} else if (transform.position.z <= -kvadr && transform.position.z < 0) {
 			transform.rotation = Quaternion.Euler (0, -90, 0);
 			direction = 3;
+		} else if (transform.position.x <= -kvadr && transform.position.x < 0) {
+			transform.rotation = Quaternion.Euler (0, 90, 0);
+			direction = 2;
+		} else if (transform.position.z >= kvadr && transform.position.z > 0) {
+			transform.rotation = Quaternion.Euler (0, 180, 0);
+			direction = 1;
+		} else if (transform.position.z <= -kvadr && transform.position.z < 0) {
+			transform.rotation = Quaternion.Euler (0, 0, 0);
+			direction = 0;
 		}
 	}
 }

@@ -205,4 +205,32 @@ public class GameTests
         Assert.Null(Find("Creature0"));
         Assert.NotNull(Find("Creature90"));
     }
+
+    [Fact]
+    public void CreaturesWalkTheirHeadingsAndHop()
+    {
+        Do("click StartGame");
+        Find("Creature180").transform.rotation = Quaternion.Euler(0, -180, 0);
+        Do("wait 2");
+        foreach (float angle in new[] { 0f, 90f, 180f, -90f })
+        {
+            Vector3 expected = Quaternion.Euler(0, angle, 0) * Vector3.forward * 16 + Vector3.up * 0.5f;
+            Assert.True((Find("Creature" + angle).transform.position - expected).magnitude < 0.1f, "Creature" + angle);
+        }
+        Do("wait 1.3");
+        Assert.True(Find("Creature0").transform.position.y > 1.5f);
+    }
+
+    [Fact]
+    public void CreaturePastABoundTurnsBackAndStaysInItsSquare()
+    {
+        Do("click StartGame");
+        Find("Creature90").transform.position = new Vector3(55, 0.5f, 0);
+        Do("wait 60");
+        foreach (float angle in new[] { 0f, 90f, 180f, -90f })
+        {
+            Vector3 position = Find("Creature" + angle).transform.position;
+            Assert.True(System.Math.Abs(position.x) <= 51 && System.Math.Abs(position.z) <= 51 && position.y > 0.45f, "Creature" + angle);
+        }
+    }
 }
