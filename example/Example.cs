@@ -98,7 +98,10 @@ public static class Example
                 {
                     System.Console.WriteLine("no object holds " + name);
                 }
-                holder?.GetType().GetMethod(name).Invoke(holder, null);
+                else
+                {
+                    holder.GetType().GetMethod(name).Invoke(holder, null);
+                }
                 break;
             case "press":
                 CF2Input.Press(name);
