@@ -26,12 +26,12 @@ public class GDPR : MonoBehaviour
 
 // Use this for initialization
 void Start () {
-        // The ads panel is hidden at start only when both consents are saved.
+        // The ads panel is hidden at start once an ads choice, accepted or declined, is saved.
         if (_gdprAccept == true)
         {
             _panelGdpr.SetActive(false);
 
-            if (_adsAccept == true)
+            if (_adsAccept == true || PlayerPrefs.HasKey("ads"))
             {
                 _panelAds.SetActive(false);
             }
@@ -60,8 +60,7 @@ void Start () {
     }
 
     /// <summary>
-    /// Only accepted choices are written. Declining ads leaves the "ads" key unset, and Load reads
-    /// that as 0.
+    /// The ads choice is written either way: 1 when accepted, 0 when declined.
     /// </summary>
     void Save()
     {
@@ -73,6 +72,10 @@ void Start () {
         if (_adsAccept == true)
         {
             PlayerPrefs.SetInt("ads", 1);
+        }
+        else
+        {
+            PlayerPrefs.SetInt("ads", 0);
         }
     }
 

@@ -65,8 +65,9 @@ public class MapCharacterCollision
                             continue;
                         }
 
-                        // sqrDistance is now the squared push length, so the smallest push wins.
-                        if (bestContact == null || contact.sqrDistance < bestContact.Value.sqrDistance)
+                        // sqrDistance is now the squared push length, so the deepest overlap wins: a
+                        // block merely touched (a push of rounding size) cannot hide one run into.
+                        if (bestContact == null || contact.sqrDistance > bestContact.Value.sqrDistance)
                         {
                             bestContact = contact;
                         }

@@ -16,6 +16,8 @@ public class MouseLook : MonoBehaviour
     void Start()
     {
         angles = transform.eulerAngles;
+        // eulerAngles reads 0..360: a slight upward tilt is 350, which is -10 for the clamp.
+        if (angles.x > 180) angles.x -= 360;
     }
 
     void Update()

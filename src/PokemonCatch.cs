@@ -10,7 +10,7 @@ public class PokemonCatch : MonoBehaviour
     {
         // Only x is recorded; the shrink sets all three axes to the same value.
         trans_start = transform.localScale.x;
-        scale_down = 0.1f;
+        scale_down = trans_start;
         down = false;
     }
 

@@ -45,7 +45,6 @@ public class PokemonMove : MonoBehaviour
 	void Update ()
 	{
 		test_pos += Time.deltaTime;
-		old_pos = gameObject.transform.position;
 		// Jump input stays on while now ≤ jumpPressedTime + 0.2; set at t = 10 to 11, it holds
 		// until t = 11.2. The -100 value keeps it off.
 		motor.inputJump = Time.time - jumpPressedTime <= 0.2f;
@@ -53,16 +52,18 @@ public class PokemonMove : MonoBehaviour
 
 		if (direction == 0) {
 			
-			// Every 3 s of accumulated time a jump is requested and one extra step is taken, then
-			// the timer restarts.
+			// Every 3 s of accumulated time, if the creature has not moved since the last check
+			// (stuck at a block), a jump is requested and one extra step is taken; then the timer
+			// and the position snapshot restart.
 			if (test_pos >= 3) {
-				if (Mathf.Round(old_pos.x) == Mathf.Round(transform.position.x)) {
+				if (Mathf.Round(old_pos.z) == Mathf.Round(transform.position.z)) {
 					jumpPressedTime = Time.time + 1;
 					gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z + 3f), Time.deltaTime * 3);
 				} else {
 					jumpPressedTime = -100f;
 				}
 				test_pos = 0;
+				old_pos = gameObject.transform.position;
 			}
 			// The target is 2 ahead but each step is capped at 3 × deltaTime, so it walks 3 units
 			// per second.
@@ -71,13 +72,14 @@ public class PokemonMove : MonoBehaviour
 		if (direction == 1) {
 
 			if (test_pos >= 3) {
-				if (Mathf.Round(old_pos.x) == Mathf.Round(transform.position.x)) {
+				if (Mathf.Round(old_pos.z) == Mathf.Round(transform.position.z)) {
 					jumpPressedTime = Time.time + 1;
 					gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z - 3f), Time.deltaTime * 3);
 				} else {
 					jumpPressedTime = -100f;
 				}
 				test_pos = 0;
+				old_pos = gameObject.transform.position;
 			}
 			gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z - 2f), Time.deltaTime * 3);
 		}
@@ -91,6 +93,7 @@ public class PokemonMove : MonoBehaviour
 					jumpPressedTime = -100f;
 				}
 				test_pos = 0;
+				old_pos = gameObject.transform.position;
 			}
 			gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x + 2f, gameObject.transform.position.y, gameObject.transform.position.z), Time.deltaTime * 3);
 		}
@@ -104,6 +107,7 @@ public class PokemonMove : MonoBehaviour
 					jumpPressedTime = -100f;
 				}
 				test_pos = 0;
+				old_pos = gameObject.transform.position;
 			}
 			gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x - 2f, gameObject.transform.position.y, gameObject.transform.position.z), Time.deltaTime * 3);
 		}

@@ -134,6 +134,7 @@ namespace UnityEngine
         internal static Dictionary<string, int> ints = new Dictionary<string, int>();
         public static int GetInt(string key) => ints.TryGetValue(key, out int value) ? value : 0;
         public static void SetInt(string key, int value) => ints[key] = value;
+        public static bool HasKey(string key) => ints.ContainsKey(key);
     }
 
     public static class Application

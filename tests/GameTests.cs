@@ -36,6 +36,8 @@ public class GameTests
         map.SetBlock(0, 0, 0, Block.Solid);
         map.SetBlock(2, 1, 0, Block.Solid);
         map.SetBlock(5, 0, 0, Block.Empty);
+        map.SetBlock(1, 0, 3, Block.Solid);
+        map.SetBlock(2, 1, 3, Block.Solid);
 
         CharacterCollider sunk = Body(new Vector3(0, 0.4f, 0));
         MapCharacterCollision.Collision(map, sunk);
@@ -47,6 +49,12 @@ public class GameTests
         Assert.Equal(1.1f, beside.transform.position.x, 3);
         Assert.Equal(0.6f, beside.transform.position.y, 3);
         Assert.False(beside.isGrounded);
+
+        // Standing on the floor against a wall: the floor's touch must not hide the wall.
+        CharacterCollider walled = Body(new Vector3(1.3f, 0.49f, 3));
+        MapCharacterCollision.Collision(map, walled);
+        Assert.Equal(1.1f, walled.transform.position.x, 3);
+        Assert.Equal(0.5f, walled.transform.position.y, 3);
 
         CharacterCollider free = Body(new Vector3(5, 0.2f, 0));
         MapCharacterCollision.Collision(map, free);
@@ -115,13 +123,13 @@ public class GameTests
     }
 
     [Fact]
-    public void DecliningAdsShowsOnlyTheAdsPanelAtTheNextMenu()
+    public void DecliningAdsIsSavedAndHidesBothPanelsAtTheNextMenu()
     {
         Do("wait 0.1", "click GdprAccept", "click AdsFalse");
         Assert.False(Find("PanelAds").activeSelf);
         Do("load Menu", "wait 0.1");
-        Assert.False(Find("PanelGdpr").activeSelf);
-        Assert.True(Find("PanelAds").activeSelf);
+        Assert.False(Find("PanelGdpr").activeSelf || Find("PanelAds").activeSelf);
+        Assert.Equal("Appodeal.initialize example-app-key 3 False", Engine.log.Last());
     }
 
     [Fact]
@@ -172,9 +180,12 @@ public class GameTests
     [Fact]
     public void MouseTurnsTheCameraAndPitchStopsAtTheClamp()
     {
-        Do("click StartGame", "wait 0.1", "mouse 2 0", "wait 1");
+        Do("click StartGame");
         Transform camera = Find("Camera").transform;
+        camera.rotation = Quaternion.Euler(-10, 0, 0);
+        Do("wait 0.1", "mouse 2 0", "wait 1");
         Assert.Equal(10f, camera.eulerAngles.y, 1);
+        Assert.Equal(350f, camera.eulerAngles.x, 1);
         Do("mouse 0 -100", "wait 1", "mouse 0 10", "wait 1");
         Assert.Equal(40f, camera.eulerAngles.x, 1);
     }
@@ -202,6 +213,8 @@ public class GameTests
         Do("click StartGame", "wait 0.1", "press Pokeball", "wait 0.5");
         Assert.NotNull(Find("Creature0"));
         Do("wait 1");
+        Assert.InRange(Find("Creature0").transform.localScale.x, 0.5f, 0.9f);
+        Do("wait 2.5");
         Assert.Null(Find("Creature0"));
         Assert.NotNull(Find("Creature90"));
     }
@@ -217,8 +230,11 @@ public class GameTests
             Vector3 expected = Quaternion.Euler(0, angle, 0) * Vector3.forward * 16 + Vector3.up * 0.5f;
             Assert.True((Find("Creature" + angle).transform.position - expected).magnitude < 0.1f, "Creature" + angle);
         }
-        Do("wait 1.3");
-        Assert.True(Find("Creature0").transform.position.y > 1.5f);
+        // Stopped by the block at z = 25 until the next 3 s check finds it stuck, then over it.
+        Do("wait 6");
+        Assert.InRange(Find("Creature0").transform.position.z, 24f, 24.2f);
+        Do("wait 3");
+        Assert.True(Find("Creature0").transform.position.z > 26);
     }
 
     [Fact]
