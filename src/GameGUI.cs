@@ -16,8 +16,6 @@ public class GameGUI : MonoBehaviour
 
     void OnGUI()
     {
-        int fps = (int) (1f / Time.deltaTime * Time.timeScale);
-
         Vector2 size = GUI.skin.label.CalcSize(new GUIContent("+"));
         // The label is sized to the "+" and centred on the screen.
         GUI.Label(new Rect(0f, 0f, size.x, size.y)
