@@ -36,7 +36,7 @@ public class MouseLook : MonoBehaviour
         if (axis == Axis.Y) angles.x = transform.localEulerAngles.x;
         if (axis == Axis.X) angles.y = transform.localEulerAngles.y;
 
-        var xQ = Quaternion.Euler(angles);
-        transform.localRotation = Quaternion.Slerp(transform.localRotation, xQ, 25 * Time.deltaTime);
+        var targetRotation = Quaternion.Euler(angles);
+        transform.localRotation = Quaternion.Slerp(transform.localRotation, targetRotation, 25 * Time.deltaTime);
     }
 }
